@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace System.Runtime.Loader
@@ -33,9 +34,7 @@ namespace System.Runtime.Loader
         {
             if (_queue != null)
             {
-                // Each file is dequeued once, from the queue shared with native requests, so a
-                // path is never handed out twice.
-                if (_queue.TryDequeue(out string value))
+                if (TryFind(assemblyName.Name, out string value))
                 {
                     return value;
                 }
@@ -47,12 +46,20 @@ namespace System.Runtime.Loader
         {
             if (_queue != null)
             {
-                if (_queue.TryDequeue(out string value))
+                if (TryFind(unmanagedDllName, out string value))
                 {
                     return value;
                 }
             }
             return null;
+        }
+
+        // A path answers a name equal to its file name, with or without ".dll", ignoring case.
+        bool TryFind(string name, out string value)
+        {
+            value = _queue.FirstOrDefault(path => Path.GetFileName(path).Equals(name, StringComparison.OrdinalIgnoreCase)
+                || Path.GetFileNameWithoutExtension(path).Equals(name, StringComparison.OrdinalIgnoreCase));
+            return value != null;
         }
     }
 }
