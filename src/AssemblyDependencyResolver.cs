@@ -19,6 +19,7 @@ namespace System.Runtime.Loader
         {
             if (File.Exists(componentAssemblyPath))
             {
+                componentAssemblyPath = Path.GetFullPath(componentAssemblyPath);
                 _directory = Path.GetDirectoryName(componentAssemblyPath);
                 var paths = new HashSet<string>(Directory.GetFiles(_directory, "*.dll", SearchOption.AllDirectories));
                 // Removal matches the exact string, so the component is left out only when its
@@ -54,7 +55,7 @@ namespace System.Runtime.Loader
             return null;
         }
 
-        // A path answers a name equal to its file name, with or without ".dll", ignoring case.
+        // Matches a file name with or without ".dll", ignoring case.
         bool TryFind(string name, out string value)
         {
             value = _queue.FirstOrDefault(path => Path.GetFileName(path).Equals(name, StringComparison.OrdinalIgnoreCase)

@@ -15,7 +15,7 @@ public class ResolverTests
         Directory.CreateDirectory(_dir + "/native");
         foreach (string file in new[] { "Plugin.dll", "Dep.dll", "native/sqlite3.dll", "notes.txt" })
             File.WriteAllText($"{_dir}/{file}", "");
-        _resolver = new AssemblyDependencyResolver(_dir + "/Plugin.dll");
+        _resolver = new AssemblyDependencyResolver(_dir + "//Plugin.dll");
     }
 
     [Fact]
